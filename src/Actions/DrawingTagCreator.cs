@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
+using Exporter.Core.StyleProcessors;
 
 using System.Text;
 
@@ -54,8 +55,7 @@ namespace Exporter.Core.Actions
                 xaml.AppendLine("</DrawingBrush.Drawing>");
                 xaml.AppendLine("</DrawingBrush>");
                 xaml.AppendLine("</Rectangle.Fill>");
-                // The Rectangle opened in the start tag is never closed before the Viewbox end
-                // tag.
+                xaml.AppendLine("</Rectangle>");
                 xaml.AppendLine("</Viewbox>");
             }
 
