@@ -78,7 +78,7 @@ namespace Exporter.Core.Tests
             }
         }
 
-        private static XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+        private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
 
         [Fact]
         public void DrawingExportWritesTheDocumentBackToFront()
