@@ -41,10 +41,12 @@ namespace Exporter.Core.Actions
 
         private Stream GetTempFileStream(FileMode mode, FileAccess access)
         {
-            IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForAssembly();
-            IsolatedStorageFileStream isoStream = new IsolatedStorageFileStream("XamlExportOutput.xaml", mode, access,
-                isolatedStorageFile);
-            return isoStream;
+            using (IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForAssembly())
+            {
+                IsolatedStorageFileStream isoStream = new IsolatedStorageFileStream("XamlExportOutput.xaml", mode, access,
+                    isolatedStorageFile);
+                return isoStream;
+            }
         }
 
         protected void UpdateXamlText()

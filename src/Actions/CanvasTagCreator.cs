@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
 using Exporter.Core.StyleProcessors;
@@ -24,7 +25,8 @@ namespace Exporter.Core.Actions
                 xaml.AppendLine("<Canvas ");
                 xaml.AppendLine("\t" + XamlHelper.XamlNamespace + " ");
                 xaml.AppendLine("\t" + XamlHelper.XamlPresentationNamespace + " ");
-                xaml.Append("\tWidth=\"" + viewportSize.Width + "\" Height=\"" + viewportSize.Height + "\"");
+                xaml.Append("\tWidth=\"" + viewportSize.Width.ToString(CultureInfo.InvariantCulture) + "\" Height=\""
+                    + viewportSize.Height.ToString(CultureInfo.InvariantCulture) + "\"");
                 xaml.AppendLine(">");
                 xaml.AppendLine();
             }
@@ -67,7 +69,7 @@ namespace Exporter.Core.Actions
 
                 if (path.Stroked)
                 {
-                    xaml.Append("StrokeThickness=\"" + path.StrokeWidth + "\" ");
+                    xaml.Append("StrokeThickness=\"" + path.StrokeWidth.ToString(CultureInfo.InvariantCulture) + "\" ");
 
                     // The same rules as the Pen of DrawingTagCreator.
                     PenLineCap lineCap = PenLineCap.Flat;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using System.Windows.Media;
 using Exporter.Core.StyleProcessors;
@@ -30,13 +31,15 @@ namespace Exporter.Core.Actions
                 xaml.AppendLine("<Viewbox ");
                 xaml.AppendLine("\t" + XamlHelper.XamlNamespace + " ");
                 xaml.AppendLine("\t" + XamlHelper.XamlPresentationNamespace + " ");
-                xaml.Append("\tWidth=\"" + viewportSize.Width + "\" Height=\"" + viewportSize.Height + "\"");
+                xaml.Append("\tWidth=\"" + viewportSize.Width.ToString(CultureInfo.InvariantCulture) + "\" Height=\""
+                    + viewportSize.Height.ToString(CultureInfo.InvariantCulture) + "\"");
                 xaml.AppendLine(">");
                 xaml.AppendLine();
 
                 xaml.Append("<Rectangle ");
 
-                xaml.Append("Width=\"" + viewportSize.Width + "\" Height=\"" + viewportSize.Height + "\" ");
+                xaml.Append("Width=\"" + viewportSize.Width.ToString(CultureInfo.InvariantCulture) + "\" Height=\""
+                    + viewportSize.Height.ToString(CultureInfo.InvariantCulture) + "\" ");
 
                 xaml.AppendLine(">");
 
@@ -151,7 +154,7 @@ namespace Exporter.Core.Actions
                     xaml.AppendLine("<Pen ");
 
                     double thickness = path.StrokeWidth;
-                    xaml.Append("Thickness=\"" + thickness + "\" ");
+                    xaml.Append("Thickness=\"" + thickness.ToString(CultureInfo.InvariantCulture) + "\" ");
 
                     // Butt caps and any other cap value fall back to Flat.
                     PenLineCap lineCap = PenLineCap.Flat;

@@ -29,8 +29,6 @@ namespace Exporter.Core.Visitors
             // sort the array according to the stacking order
             Array.Sort(items, new ItemComparer(this.GroupItem));
 
-            // Text frames in a group fall through every branch here, so they produce no handler
-            // calls. Only paths, compound paths and groups are passed on.
             for (int i = 0; i < items.Length; i++)
             {
                 object item = items[i];
@@ -64,6 +62,13 @@ namespace Exporter.Core.Visitors
                     visitor.Visit(); 
 
                     ObjectRegistry.ActionHandler.HandleGroupItem(item as Illustrator.GroupItem, false);
+                }
+                else if (item is Illustrator.TextFrame)
+                {
+                    Illustrator.TextFrame tframe = item as Illustrator.TextFrame;
+
+                    ObjectRegistry.ActionHandler.HandleTextFrame(tframe, true);
+                    ObjectRegistry.ActionHandler.HandleTextFrame(tframe, false);
                 }
             }
         }

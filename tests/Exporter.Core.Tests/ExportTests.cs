@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Exporter.Core;
 using Exporter.Core.Actions;
@@ -78,6 +80,25 @@ namespace Exporter.Core.Tests
             }
         }
 
+        // a machine whose culture writes a decimal comma, with a fractional width and stroke
+        private static XElement RunWithDecimalComma(string type)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, Document.Replace("310 0", "310.5 0").Replace("StrokeWidth='2'", "StrokeWidth='0.5'"));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                string output;
+                Run(out output, type, file);
+                return XElement.Parse(output);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         private static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
 
         [Fact]
@@ -105,6 +126,11 @@ namespace Exporter.Core.Tests
             Assert.Equal(new[] { "#CC0000 1" }, Brushes(drawings[1]));
             Assert.Equal(new[] { "#BFBFBF 1" }, Brushes(drawings[2]));
             Assert.Empty(Brushes(drawings[0]));
+
+            XElement comma = RunWithDecimalComma("Drawing");
+            Assert.Equal(new[] { "300.5", "300.5", "0.5" }, new[] { (string)comma.Attribute("Width"),
+                (string)comma.Element(Xaml + "Rectangle").Attribute("Width"),
+                (string)comma.Descendants(Xaml + "Pen").Single().Attribute("Thickness") });
         }
 
         [Fact]
@@ -129,6 +155,10 @@ namespace Exporter.Core.Tests
                 + " StrokeLineJoin=Bevel StrokeMiterLimit=5",
                 string.Join(" ", path.Attributes().Select(a => a.Name + "=" + a.Value)));
             Assert.Equal(new[] { "#000000 0.5", "#FF0000 0.5" }, Brushes(path));
+
+            XElement comma = RunWithDecimalComma("Canvas");
+            Assert.Equal(new[] { "300.5", "0.5" }, new[] { (string)comma.Attribute("Width"),
+                (string)comma.Descendants(Xaml + "Path").Last().Attribute("StrokeThickness") });
         }
 
         [Fact]
