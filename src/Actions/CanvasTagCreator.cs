@@ -86,8 +86,8 @@ namespace Exporter.Core.Actions
                         lineJoin = PenLineJoin.Round;
                     xaml.Append("StrokeLineJoin=\"" + lineJoin + "\" ");
 
-                    int mitterLimit = (int)Math.Max(1, path.StrokeMiterLimit / 2);
-                    xaml.Append("StrokeMiterLimit=\"" + mitterLimit + "\" ");
+                    int miterLimit = (int)Math.Max(1, path.StrokeMiterLimit / 2);
+                    xaml.Append("StrokeMiterLimit=\"" + miterLimit + "\" ");
                 }
 
                 xaml.AppendLine(">");

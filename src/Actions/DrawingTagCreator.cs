@@ -175,8 +175,8 @@ namespace Exporter.Core.Actions
 
                     // The Illustrator miter limit is halved and cut to a whole number, with 1 as
                     // the lowest value. For example, 10 gives 5, 3 gives 1 and 1 also gives 1.
-                    int mitterLimit = (int)Math.Max(1, path.StrokeMiterLimit / 2);
-                    xaml.Append("MiterLimit=\"" + mitterLimit + "\" ");
+                    int miterLimit = (int)Math.Max(1, path.StrokeMiterLimit / 2);
+                    xaml.Append("MiterLimit=\"" + miterLimit + "\" ");
 
                     xaml.AppendLine(">");
 
