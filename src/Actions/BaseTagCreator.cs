@@ -43,9 +43,7 @@ namespace Exporter.Core.Actions
         {
             using (IsolatedStorageFile isolatedStorageFile = IsolatedStorageFile.GetUserStoreForAssembly())
             {
-                IsolatedStorageFileStream isoStream = new IsolatedStorageFileStream("XamlExportOutput.xaml", mode, access,
-                    isolatedStorageFile);
-                return isoStream;
+                return new IsolatedStorageFileStream("XamlExportOutput.xaml", mode, access, isolatedStorageFile);
             }
         }
 
@@ -53,10 +51,9 @@ namespace Exporter.Core.Actions
         {
             // The file is reopened for reading, so text still buffered in Writer is not seen
             // unless it was flushed or closed first.
-            using (StreamReader writer = new StreamReader(GetTempFileStream(FileMode.Open, FileAccess.Read)))
+            using (StreamReader reader = new StreamReader(GetTempFileStream(FileMode.Open, FileAccess.Read)))
             {
-                string xamlText = writer.ReadToEnd();
-                XamlText = xamlText;
+                XamlText = reader.ReadToEnd();
             }
         }
 

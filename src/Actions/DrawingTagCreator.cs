@@ -153,8 +153,7 @@ namespace Exporter.Core.Actions
                     xaml.AppendLine("<GeometryDrawing.Pen>");
                     xaml.AppendLine("<Pen ");
 
-                    double thickness = path.StrokeWidth;
-                    xaml.Append("Thickness=\"" + thickness.ToString(CultureInfo.InvariantCulture) + "\" ");
+                    xaml.Append("Thickness=\"" + path.StrokeWidth.ToString(CultureInfo.InvariantCulture) + "\" ");
 
                     // Butt caps and any other cap value fall back to Flat.
                     PenLineCap lineCap = PenLineCap.Flat;

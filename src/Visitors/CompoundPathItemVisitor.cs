@@ -33,8 +33,7 @@ namespace Exporter.Core.Visitors
 
             for (int i = 0; i < items.Length; i++)
             {
-                object item = items[i];
-                Illustrator.PathItem pathItem = item as Illustrator.PathItem;
+                Illustrator.PathItem pathItem = items[i] as Illustrator.PathItem;
 
                 ObjectRegistry.ActionHandler.HandlePathItem(pathItem, true);
 
